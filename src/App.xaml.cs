@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Win8LockStop
+{
+    public partial class App : Application
+    {
+    }
+}
